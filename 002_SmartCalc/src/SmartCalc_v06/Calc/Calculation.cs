@@ -1,0 +1,4 @@
+namespace SmartCalc.Calc {
+    public delegate void ExecuteOperation(int condID, params object[] args);
+
+}
