@@ -13,6 +13,7 @@ using SmartCalc.Calc;
 using SmartCalc.Calc.EntityFramework;
 using SmartCalc.PDFSharpLibrary;
 using Kalkulationsprogramm.Models;
+using Calculation = SmartCalc.Calc.Calculation;
 
 namespace Kalkulationsprogramm
 {
@@ -30,6 +31,8 @@ namespace Kalkulationsprogramm
         #region Costructor
         public ViewModel()
         {
+            CopyIfMissing(Properties.Settings.Default.dbFile, Properties.Settings.Default.workDbFile);
+            CopyIfMissing(Properties.Settings.Default.SaveFileEmpty, Properties.Settings.Default.SaveFile);
             this.Date = System.DateTime.Now.Date;
             this.Land = "A";
             NotifyPropertyChanged("Land");
@@ -490,7 +493,7 @@ namespace Kalkulationsprogramm
             SetTextVariable("SbText", SachbearbeiterText);
             SetTextVariable("SbName", SachbearbeiterName);
             SetTextVariable("SbTelefon", SachbearbeiterTelefon);
-            if (OptionOrder) { SetTextVariable("Bestellung", OptionOrder.ToString()); }
+            SetTextVariable("Bestellung", OptionOrder ? OptionOrder.ToString() : "");
             if (OptionPrice) 
             { 
                 SetTextVariable("Preise", OptionPrice.ToString()); 
@@ -521,6 +524,11 @@ namespace Kalkulationsprogramm
             }
             SetTextVariable("Info", info);
             iText.Start(pdf, path, _calc, _prices, GetPositionList());
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                Process.Start("xdg-open", Path.GetFullPath(pdf));
+                return;
+            }
             Process.Start(pdf);
         }
 
@@ -605,6 +613,15 @@ namespace Kalkulationsprogramm
         #endregion
 
         #region Private methods
+
+        private static void CopyIfMissing(string file, string copy)
+        {
+            if (!File.Exists(copy))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+        }
 
         private void RecalcCalc()
         {

@@ -1,4 +1,5 @@
 using System.Drawing;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 using PdfSharp;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;

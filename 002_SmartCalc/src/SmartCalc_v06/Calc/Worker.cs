@@ -10,6 +10,24 @@ namespace SmartCalc.Calc.EntityFramework {
         public static void Init() {
         }
 
+        public static Article GetArticle(string articlenumber) {
+            using (SmartCalcDb db = new SmartCalcDb()) {
+                Artikel a = db.ArtikelDbSet.Find(articlenumber);
+                if (a == null) {
+                    return null;
+                }
+                Article article = new Article() { Number = a.Artikelnummer, ReferenceNumber = a.BestellnummerKunde, Description = a.Bezeichnung1, QuantityUnit = a.Basismengeneinheit, CalcPos = a.dat_KalkPos1.GetValueOrDefault(), CalcPosDetail = a.dat_KalkPos2.GetValueOrDefault(), Dimension = a.dat_Masse, Weight = a.Gewicht, PrintParts = a.dat_StuecklisteDruck != 0 };
+                PreislistenArtikel p = db.PreislistenArtikelDbSet.FirstOrDefault(i => i.Artikelnummer == articlenumber);
+                if (p != null) {
+                    article.Price = p.Einzelpreis;
+                }
+                foreach (ArtikelStueckliste s in db.ArtikelStuecklisteDbSet.Where(i => i.Stueckliste == articlenumber).ToList()) {
+                    article.Partslist.Add(new Part() { Element = GetArticle(s.Element), Quantity = s.Menge, Dimensions = s.dat_Masse, Rounding = s.dat_Rundung });
+                }
+                return article;
+            }
+        }
+
         public static decimal GetChimneyTopPrice(string articlenumber, int height ) {
             SmartCalcDb db = new SmartCalcDb();
             Kaminkopf k  = db.KaminkopfDbSet.Find(articlenumber, height);
@@ -198,7 +216,7 @@ namespace SmartCalc.Calc.EntityFramework {
             foreach (Variable v in c.vars.Values) {
                 if (v.Value != null) {
                     Input input = v.GetKeyValue();
-                    input.ID = s.ID;
+                    input.ID = (int)s.ID;
                     db.InputDbSet.Add(input);
                 }
             }
@@ -261,7 +279,7 @@ namespace SmartCalc.Calc.EntityFramework {
             foreach (Variable v in c.vars.Values) {
                 if (v.Value != null) {
                     Input input = v.GetKeyValue();
-                    input.ID = s.ID;
+                    input.ID = (int)s.ID;
                     db.InputDbSet.Add(input);
                 }
             }

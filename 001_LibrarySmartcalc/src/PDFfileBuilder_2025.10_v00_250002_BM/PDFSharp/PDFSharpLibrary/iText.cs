@@ -731,7 +731,7 @@ namespace SmartCalc.PDFSharpLibrary
 				start = end;
 				n++;
 			}
-			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(path);
+			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Path.GetFullPath(path));
 			XImage image = XImage.FromFile(path);
 			double widthPoint = image.PointWidth;
 			double heightPoint = image.PointHeight;

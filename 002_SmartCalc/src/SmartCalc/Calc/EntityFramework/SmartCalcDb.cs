@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 using System.Data.Entity.ModelConfiguration.Conventions;
 
@@ -27,6 +28,11 @@ namespace SmartCalc.Calc.EntityFramework
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
             modelBuilder.Conventions.Remove<PluralizingTableNameConvention>();
+            modelBuilder.Entity<Testcase>().HasMany(t => t.KeyValueList).WithRequired().HasForeignKey(i => i.ID);
+            modelBuilder.Entity<Testcase>().HasMany(t => t.PositionList).WithOptional().Map(m => m.MapKey("PositionListID"));
+            modelBuilder.Entity<Testcase>().HasMany(t => t.PartList).WithOptional().Map(m => m.MapKey("PartListID"));
+            modelBuilder.Entity<Testcase>().HasMany(t => t.SpecialList).WithOptional().Map(m => m.MapKey("SpecialListID"));
+            modelBuilder.Entity<DtoPosition>().HasKey(p => p.ID).Property(p => p.ID).HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
         }
     }
 }

@@ -1,0 +1,6 @@
+namespace SmartCalc.Calc.EntityFramework
+{
+    public class Album
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Kalkulationsprogramm
+{
+    public partial class App : Application
+    {
+    }
+}
