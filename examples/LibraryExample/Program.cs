@@ -26,7 +26,11 @@ namespace LibraryExample
         public static void Main()
         {
             Console.OutputEncoding = new UTF8Encoding(false);
-            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                GlobalFontSettings.UseWindowsFontsUnderWindows = true;
+            }
+            else
             {
                 GlobalFontSettings.FontResolver = new FailsafeFontResolver();
             }

@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using System.Linq;
 using Xunit;
 using Kalkulationsprogramm;
+using Kalkulationsprogramm.Models;
 using SmartCalc.Calc;
 using SmartCalc.Calc.EntityFramework;
 using static Window;
@@ -109,6 +110,21 @@ public class CalculationTests
             finally
             {
                 new SQLiteCommand("UPDATE Artikel SET Artikelnummer = 'RH' WHERE Artikelnummer = 'RH fehlt'", con).ExecuteNonQuery();
+            }
+        }
+    }
+
+    [Fact]
+    public void EveryTypeWithEachOfItsDiametersHasItsMainArticle()
+    {
+        foreach (Kamintyp kamintyp in Kamintyp.GetKamintypList())
+        {
+            foreach (Durchmesser durchmesser in Durchmesser.GetDurchmesser().Where(d => d.KamintypCode == kamintyp.Code))
+            {
+                Calculation calc = Run("Kamintyp", kamintyp.Typ, "Luftschacht", kamintyp.Luftschacht, "Höhe", 10d,
+                    "Durchmesser", durchmesser.DurchmesserEZ, "kleiner Durchmesser", durchmesser.DurchmesserKL, "großer Durchmesser", durchmesser.DurchmesserGR);
+                Assert.True(calc.HauptArtikel.Article.Price > 0, kamintyp.Code + " " + durchmesser.DurchmesserName + ": " + string.Join(", ", calc.Output));
+                Assert.Empty(calc.Output);
             }
         }
     }

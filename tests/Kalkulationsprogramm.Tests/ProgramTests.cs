@@ -62,7 +62,6 @@ public class ProgramTests
     public void ProviderTextsAreKeptInTheSettings()
     {
         ViewModel vm = Open();
-        string[] before = { vm.AnbieterName, vm.AnbieterAdresse, vm.AnbieterOrt, vm.AnbieterTelefon, vm.SachbearbeiterName, vm.SachbearbeiterTelefon };
         try
         {
             vm.AnbieterName = "Baustoffe Maier";
@@ -80,13 +79,7 @@ public class ProgramTests
         }
         finally
         {
-            vm.AnbieterName = before[0];
-            vm.AnbieterAdresse = before[1];
-            vm.AnbieterOrt = before[2];
-            vm.AnbieterTelefon = before[3];
-            vm.SachbearbeiterName = before[4];
-            vm.SachbearbeiterTelefon = before[5];
-            SaveToConfig(vm);
+            Settings.Default.Reset();
         }
     }
 

@@ -24,7 +24,8 @@ namespace Kalkulationsprogramm
         private void ShowResults()
         {
             OutputList.ItemsSource = viewModel.GetOutput().ToList();
-            SpecialGrid.ItemsSource = viewModel.SpecialList;
+            SpecialGrid.CommitEdit(DataGridEditingUnit.Row, true);
+            SpecialGrid.Items.Refresh();
             WeightText.GetBindingExpression(TextBlock.TextProperty).UpdateTarget();
             SaveGrid.ItemsSource = viewModel.GetSaveList();
         }

@@ -41,8 +41,12 @@ namespace iTextSharp.text
         public Document(Rectangle pageSize)
         {
             PageSize = pageSize;
-            // iTextSharp brings its own fonts; PDFsharp finds none outside Windows without a resolver
-            if (GlobalFontSettings.FontResolver == null && Environment.OSVersion.Platform != PlatformID.Win32NT)
+            // iTextSharp brings its own fonts; PDFsharp takes those of Windows under Windows and needs a resolver elsewhere
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                GlobalFontSettings.UseWindowsFontsUnderWindows = true;
+            }
+            else if (GlobalFontSettings.FontResolver == null)
             {
                 GlobalFontSettings.FontResolver = new FailsafeFontResolver();
             }
