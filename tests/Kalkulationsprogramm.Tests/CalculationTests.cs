@@ -17,7 +17,7 @@ public class CalculationTests
         return positions.Select(p => p.Article.Number).ToList();
     }
 
-    private static Calculation Run(params object[] variables)
+    internal static Calculation Run(params object[] variables)
     {
         Calculation calc = new Calculation();
         calc.ReadXmlCondition(Kalkulationsprogramm.Properties.Settings.Default.ConditionFile);

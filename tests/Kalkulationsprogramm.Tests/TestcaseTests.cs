@@ -10,25 +10,10 @@ public class TestcaseTests
 {
     private static readonly string ConditionFile = Kalkulationsprogramm.Properties.Settings.Default.ConditionFile;
 
-    private static Calculation Run(string kamintyp, string luftschacht, params string[] durchmesser)
+    private static Calculation Run(string kamintyp, string luftschacht, string durchmesser, string kleinerDurchmesser = null)
     {
-        Calculation calc = new Calculation();
-        calc.ReadXmlCondition(ConditionFile);
-        calc.SetVariable("Kamintyp", kamintyp);
-        calc.SetVariable("Luftschacht", luftschacht);
-        calc.SetVariable("Höhe", 10d);
-        calc.SetVariable("Abdeckplatte", "nein");
-        if (durchmesser.Length == 1)
-        {
-            calc.SetVariable("Durchmesser", durchmesser[0]);
-        }
-        else
-        {
-            calc.SetVariable("großer Durchmesser", durchmesser[0]);
-            calc.SetVariable("kleiner Durchmesser", durchmesser[1]);
-        }
-        calc.Run();
-        return calc;
+        return CalculationTests.Run("Kamintyp", kamintyp, "Luftschacht", luftschacht, "Höhe", 10d, "Abdeckplatte", "nein",
+            kleinerDurchmesser == null ? "Durchmesser" : "großer Durchmesser", durchmesser, "kleiner Durchmesser", kleinerDurchmesser);
     }
 
     private static string CheckTestcases()
