@@ -10,6 +10,7 @@ using SmartCalc.Calc.EntityFramework;
 using static Window;
 using Calculation = SmartCalc.Calc.Calculation;
 
+[Collection("Programm")]
 public class CalculationTests
 {
     private static List<string> Numbers(List<Position> positions)

@@ -9,6 +9,7 @@ using SmartCalc.Calc.EntityFramework;
 using static Window;
 using Calculation = SmartCalc.Calc.Calculation;
 
+[Collection("Programm")]
 public class SaveTests
 {
     private static readonly string SaveFile = Kalkulationsprogramm.Properties.Settings.Default.SaveFile;

@@ -6,6 +6,7 @@ using SmartCalc.Calc;
 using SmartCalc.Calc.EntityFramework;
 using Calculation = SmartCalc.Calc.Calculation;
 
+[Collection("Programm")]
 public class TestcaseTests
 {
     private static readonly string ConditionFile = Kalkulationsprogramm.Properties.Settings.Default.ConditionFile;

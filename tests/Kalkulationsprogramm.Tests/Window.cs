@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Kalkulationsprogramm;
 using Kalkulationsprogramm.Models;
+using Xunit;
 
 // Opens the ViewModel as MainWindow does, and reads every property that it notifies, as WPF's bindings do.
 public static class Window
@@ -26,4 +27,10 @@ public static class Window
         viewModel.Durchmesser = viewModel.DurchmesserList.Single(d => d.DurchmesserName == durchmesser);
         viewModel.Height = height;
     }
+}
+
+// The library's tests start the program first, as its start prepares the data files that they use.
+[CollectionDefinition("Programm")]
+public class Programm : ICollectionFixture<ViewModel>
+{
 }
