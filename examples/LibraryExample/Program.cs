@@ -14,15 +14,6 @@ namespace LibraryExample
 {
     public class Program
     {
-        private static void CopyIfMissing(string file, string copy)
-        {
-            if (!File.Exists(copy))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
-        }
-
         public static void Main()
         {
             Console.OutputEncoding = new UTF8Encoding(false);
@@ -34,8 +25,8 @@ namespace LibraryExample
             {
                 GlobalFontSettings.FontResolver = new FailsafeFontResolver();
             }
-            CopyIfMissing(Settings.Default.dbFile, Settings.Default.workDbFile);
-            CopyIfMissing(Settings.Default.SaveFileEmpty, Settings.Default.SaveFile);
+            // the program's start prepares the data files: the work copy of the article database and the save file
+            new Kalkulationsprogramm.ViewModel();
             string saveFile = Settings.Default.SaveFile;
             string grafik = Path.GetFullPath(Settings.Default.GrafikPath) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(Settings.Default.ExportPath);
