@@ -184,6 +184,9 @@ public class CalculationTests
         Assert.Equal(3, calc.ZusatzArtikel.Single(p => p.Article.Number == "PT").Quantity);
         Assert.False(calc.Stueckliste.ContainsKey("RU ZZ 18/14"));
         Assert.True(calc.Stueckliste.ContainsKey("SK 7"));
+
+        Article halves = new Article() { PrintParts = true, Partslist = new List<Part>() { new Part() { Element = Worker.GetArticle("DM"), Quantity = 1.25m, Rounding = "K" } } };
+        Assert.Equal(3, new Position(halves, 2).Partslist.Single().Quantity);
     }
 
     [Fact]

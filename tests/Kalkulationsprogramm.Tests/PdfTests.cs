@@ -107,6 +107,16 @@ public class PdfTests
         }
         Assert.Contains("Montagekleber 2 Stk", text);
         Assert.Contains("Kamin: " + Money(vm.Prices.PriceChimney) + " €", text);
+
+        Choose(vm, "EK", "20", 20);
+        vm.Wandabstand50 = Pick(vm.Wandabstand50List, "170-250 mm");
+        vm.Darstellung = Pick(vm.DarstellungList, "Einzelkomponenten");
+        vm.PDF();
+        text = Read(Offer, out images);
+        foreach (Position p in vm.PartList)
+        {
+            Assert.Contains(p.Quantity + " " + p.Article.QuantityUnit + " " + p.Article.ReferenceNumber, text);
+        }
     }
 
     [Fact]
@@ -120,6 +130,7 @@ public class PdfTests
         string file = Path.GetFullPath(Path.Combine(Kalkulationsprogramm.Properties.Settings.Default.ExportPath, "Seite.pdf"));
         PDF pdf = new PDF();
         pdf.addPage(5, 5, 5, 5, 0);
+        pdf.addImage(images + "Kaestchen.jpg", 10, 10, 40, 20, 0);
         pdf.PicturePos(images + "Kopfbereich.jpg", images + "Grafikbereich.jpg", images + "Zubehoerbereich.jpg", images + "Fussbereich.jpg", "");
         for (int i = 0; i < 24; i++)
         {
@@ -134,6 +145,17 @@ public class PdfTests
         string text = Read(file, out count);
         Assert.Contains("Kamin RU EZ 16 10 m 400101 190,00 1 900,00", text);
         Assert.Contains("Angebot Huber", text);
-        Assert.Equal(4, count);
+        Assert.Equal(5, count);
+        using (PdfDocument document = PdfDocument.Open(file))
+        {
+            Assert.Contains(document.GetPage(1).GetImages(), i => Math.Abs(i.Bounds.Width - 40 / 0.3527) < 1 && Math.Abs(i.Bounds.Height - 20 / 0.3527) < 1);
+        }
+
+        PDF standard = new PDF();
+        standard.addPage(5, 5, 5, 5, 0);
+        standard.PicturePos(images + "Kopfbereich.jpg", images + "Grafikbereich.jpg", images + "Zubehoerbereich.jpg", images + "Fussbereich.jpg", "");
+        standard.IntArray(12345, 0);
+        standard.GetLinePositions(images + "Zubehoerbereich.jpg", false);
+        Assert.Equal(pdf.GetYPosition(2), standard.GetYPosition(2));
     }
 }

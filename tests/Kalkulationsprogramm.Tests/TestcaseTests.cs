@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -60,6 +61,14 @@ public class TestcaseTests
             Assert.Equal(new[] { ezId }, ez.GetTestcases().Select(t => t.ID));
             Assert.Equal(new[] { zzId }, zz.GetTestcases().Select(t => t.ID));
             Assert.Empty(Run("RU EZ", "nein", "20").GetTestcases());
+            Calculation typeOnly = new Calculation();
+            typeOnly.ReadXmlCondition(ConditionFile);
+            List<int> all = typeOnly.GetTestcases().Select(t => t.ID).ToList();
+            Assert.Contains(ezId, all);
+            Assert.Contains(zzId, all);
+            typeOnly.SetVariable("Kamintyp", "RU ZZ");
+            Assert.Contains(zzId, typeOnly.GetTestcases().Select(t => t.ID));
+            Assert.DoesNotContain(ezId, typeOnly.GetTestcases().Select(t => t.ID));
 
             Testcase testcase = Worker.GetTestcase(zzId);
             Assert.Equal("Fehler", testcase.Status);

@@ -24,7 +24,7 @@ namespace SmartCalc.PDFSharpLibrary
         protected double g_b_margin;
         private double KopftextWidth;
         private double KopftextHeight;
-        private int[] Teilung;
+        private int[] Teilung = new int[500];
         private bool posdefault = false;
         private double[] Position = new double[500];
         private double[] Line = new double[500];
@@ -291,10 +291,6 @@ namespace SmartCalc.PDFSharpLibrary
         {
             x_pos = mmToPoint(x_pos);
             y_pos = mmToPoint(y_pos);
-
-
-            width = mmToPoint(width);
-            height = mmToPoint(height);
 
             if (pOfSize == 0)
                 pOfSize = 100;

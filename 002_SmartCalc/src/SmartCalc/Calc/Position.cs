@@ -87,7 +87,7 @@ namespace SmartCalc.Calc
                     {
                         quantity = Quantity * (double)part.Quantity;
                         if (part.Rounding == "K")
-                            quantity = Math.Round(quantity);
+                            quantity = Math.Round(quantity, MidpointRounding.AwayFromZero);
                         else if (part.Rounding == "F")
                         {
                             if (quantity > 0)

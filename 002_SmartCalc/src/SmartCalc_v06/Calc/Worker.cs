@@ -97,7 +97,7 @@ namespace SmartCalc.Calc.EntityFramework {
                 }
             }
             using (SmartCalcDb db = new SmartCalcDb()) {
-                int[] ids = db.Database.SqlQuery<int>("SELECT iSel1.ID FROM " + selects + " WHERE " + neq, values.ToArray()).ToArray();
+                int[] ids = db.Database.SqlQuery<int>(cnt == 0 ? "SELECT [ID] FROM [Testcase]" : "SELECT iSel1.ID FROM " + selects + (cnt == 1 ? "" : " WHERE " + neq), values.ToArray()).ToArray();
                 // Lade Testfälle
                 return db.TestcaseDbSet.Include("KeyValueList").Where(t => ids.Contains(t.ID)).ToList<Testcase>();
             }

@@ -150,7 +150,7 @@ namespace SmartCalc.PDFSharpLibrary
 
 					if (pos >= 2 && bPos)
 						pos--;
-					else if(pos >= pdfPositions.Count)
+					else if(pos > pdfPositions.Count)
 						break;
                     else
                     {
@@ -159,7 +159,7 @@ namespace SmartCalc.PDFSharpLibrary
 					}
 				}
 
-				if (pos > 0 && pos < pdfPositions.Count)
+				if (pos > 0 && pos <= pdfPositions.Count)
 				{
 					float posY = pageHeightY - pdfPositions[pos - 1] - 104;
 
