@@ -67,8 +67,9 @@ public class TestcaseTests
             Assert.Contains(ezId, all);
             Assert.Contains(zzId, all);
             typeOnly.SetVariable("Kamintyp", "RU ZZ");
-            Assert.Contains(zzId, typeOnly.GetTestcases().Select(t => t.ID));
-            Assert.DoesNotContain(ezId, typeOnly.GetTestcases().Select(t => t.ID));
+            List<int> zzOnly = typeOnly.GetTestcases().Select(t => t.ID).ToList();
+            Assert.Contains(zzId, zzOnly);
+            Assert.DoesNotContain(ezId, zzOnly);
 
             Testcase testcase = Worker.GetTestcase(zzId);
             Assert.Equal("Fehler", testcase.Status);
