@@ -469,7 +469,7 @@ namespace SmartCalc.Calc
             foreach (Condition c in conds.Values)
             {
                 if (c.IsEffective(vars.Values.ToList()))
-                    c.Exceute();
+                    c.Execute();
             }
         }
 
@@ -916,12 +916,12 @@ namespace SmartCalc.Calc
             string amount;
             ReadArgs(args, out globalheight, out amount);
 
-            double globamount = double.Parse(globalheight);
+            double minHeight = double.Parse(globalheight);
             double quantity = double.Parse(amount);
             if (!vars.ContainsKey("Höhe"))
                 return;
             h = (double)vars["Höhe"].Value;
-            if (globamount > h)
+            if (minHeight > h)
             {
                 return;
             }

@@ -107,7 +107,7 @@ namespace SmartCalc.Calc
             return true;
         }
 
-        public void Exceute()
+        public void Execute()
         {
             if (Operation != null)
                 Operation(ID, ExecuteArgs);

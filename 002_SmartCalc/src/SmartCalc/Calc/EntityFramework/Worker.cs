@@ -136,7 +136,7 @@ namespace SmartCalc.Calc.EntityFramework {
                         foreach (Input key in t.KeyValueList) {
                             if (!calc.SetVariable(key.Key, key.Value)) {
                                 // Wert kann auch string seine
-                                if (!calc.SetVariable(key.Key, Double.Parse((key.ValueString).Replace('.',',')))) {
+                                if (!calc.SetVariable(key.Key, Double.Parse(key.ValueString.Replace('.',',')))) {
                                     // eigentlich nun ein Fehler
                                     Console.WriteLine("Cannot set variable: " + key.Key);
                                 }
