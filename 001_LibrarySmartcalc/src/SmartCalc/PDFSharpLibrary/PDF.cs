@@ -123,9 +123,9 @@ namespace SmartCalc.PDFSharpLibrary
 
             BeginBox(rmargin, lmargin, tmargin, bmargin, border);
         }
-        public void faktor(double faktor2)
+        public void faktor(double wert)
         {
-            Faktor = faktor2;
+            Faktor = wert;
         }
         public void PicturePos(string KopfPath, string GrafikPath, string ZubehörPath, string FussbereichPath, string sDruck)
         {
@@ -133,40 +133,40 @@ namespace SmartCalc.PDFSharpLibrary
 
             #region Kopf
             //Bild-----------------------------------------------------------
-            XImage img = XImage.FromFile(path[0]);
-            KopftextWidth = 1553 / (1540 / img.PointWidth) * Faktor;
-            KopftextHeight = img.PointHeight * Faktor;
-            XRect rec = new XRect(0, 0, KopftextWidth, KopftextHeight);
+            XImage imgKopf = XImage.FromFile(path[0]);
+            KopftextWidth = 1553 / (1540 / imgKopf.PointWidth) * Faktor;
+            KopftextHeight = imgKopf.PointHeight * Faktor;
+            XRect recKopf = new XRect(0, 0, KopftextWidth, KopftextHeight);
             #endregion
 
             #region Zubehörbereich
             //Bild-----------------------------------------------------------
-            XImage img5 = XImage.FromFile(path[2]);
-            double CBWidth = img5.PointWidth * Faktor; //Zubehörbereich
-            double CBHeight = img5.PointHeight * Faktor;
-            XRect rec5 = new XRect(KopftextWidth - CBWidth, KopftextHeight, CBWidth, CBHeight);
+            XImage imgZubehoer = XImage.FromFile(path[2]);
+            double CBWidth = imgZubehoer.PointWidth * Faktor; //Zubehörbereich
+            double CBHeight = imgZubehoer.PointHeight * Faktor;
+            XRect recZubehoer = new XRect(KopftextWidth - CBWidth, KopftextHeight, CBWidth, CBHeight);
             #endregion
 
             #region Grafikbereich
 
             //Bild-----------------------------------------------------------
-            XImage img3 = XImage.FromFile(path[1]);
-            double GBWidth = img3.PointWidth * Faktor; //Grafikbereich
-            double GBHeight = img3.PointHeight * Faktor;
-            XRect rec3 = new XRect((KopftextWidth - CBWidth - GBWidth) / 2, (CBHeight - GBHeight) / 2 + KopftextHeight, GBWidth, GBHeight);
+            XImage imgGrafik = XImage.FromFile(path[1]);
+            double GBWidth = imgGrafik.PointWidth * Faktor; //Grafikbereich
+            double GBHeight = imgGrafik.PointHeight * Faktor;
+            XRect recGrafik = new XRect((KopftextWidth - CBWidth - GBWidth) / 2, (CBHeight - GBHeight) / 2 + KopftextHeight, GBWidth, GBHeight);
 
             #endregion
 
             #region Fussbereich
             //Bild-----------------------------------------------------------
-            XImage img4 = XImage.FromFile(path[3]);
-            double FBWidth = img4.PointWidth * Faktor; ; //Fussbereich
-            double FBHeight = img4.PointHeight * Faktor;
-            XRect rec4 = new XRect(0, KopftextHeight + CBHeight, 12, FBHeight);
+            XImage imgFuss = XImage.FromFile(path[3]);
+            double FBWidth = imgFuss.PointWidth * Faktor; //Fussbereich
+            double FBHeight = imgFuss.PointHeight * Faktor;
+            XRect recFuss = new XRect(0, KopftextHeight + CBHeight, 12, FBHeight);
 
             #endregion
 
-            XRect[] recs = new XRect[4] { rec, rec3, rec5, rec4 };
+            XRect[] recs = new XRect[4] { recKopf, recGrafik, recZubehoer, recFuss };
 
             for (int i = 0; i < 4; i++)
             {
@@ -209,7 +209,6 @@ namespace SmartCalc.PDFSharpLibrary
 
             #region Bereich
             //Bereich--------------------------------------------------------
-            XRect rec = new XRect(KopftextWidth - BildWidth, KopftextHeight, BildWidth, BildHeight);
             g_rec = new XRect(KopftextWidth - BildWidth, KopftextHeight, BildWidth, BildHeight);
             g_gfxBox = pageGraphics;
 
@@ -222,52 +221,50 @@ namespace SmartCalc.PDFSharpLibrary
 
             Bitmap bitmap = new Bitmap(ImagePath);
             g_img = XImage.FromFile(ImagePath);
-            double Width = g_img.PointWidth;
-            double Height = g_img.PointHeight;
-            int o = 0;
+            int lineIndex = 0;
             for (double i = 50; i < bitmap.Height - 3; i++)
             {
-                int u = (int)(i / ((double)bitmap.Height / g_img.PointHeight));
-                string Color1;
-                Color1 = bitmap.GetPixel(640, (int)i).ToString();
-                if (Color1 == "Color [A=255, R=255, G=255, B=255]")
+                int pointY = (int)(i / ((double)bitmap.Height / g_img.PointHeight));
+                string color;
+                color = bitmap.GetPixel(640, (int)i).ToString();
+                if (color == "Color [A=255, R=255, G=255, B=255]")
                 {
-                    Color1 = bitmap.GetPixel(640, (int)i + 1).ToString();
-                    if (Color1 != "Color [A=255, R=255, G=255, B=255]")
+                    color = bitmap.GetPixel(640, (int)i + 1).ToString();
+                    if (color != "Color [A=255, R=255, G=255, B=255]")
                     {
-                        Color1 = bitmap.GetPixel(640, (int)i + 2).ToString();
-                        if (Color1 != "Color [A=255, R=255, G=255, B=255]")
+                        color = bitmap.GetPixel(640, (int)i + 2).ToString();
+                        if (color != "Color [A=255, R=255, G=255, B=255]")
                         {
-                            o++;
-                            Line[o] = u * Faktor;
-                            Dif[o] = Line[o] - Line[o - 1];
+                            lineIndex++;
+                            Line[lineIndex] = pointY * Faktor;
+                            Dif[lineIndex] = Line[lineIndex] - Line[lineIndex - 1];
 
-                            if (o >= 2)
+                            if (lineIndex >= 2)
                             {
-                                if (Dif[o] > 95 && posdefault)
+                                if (Dif[lineIndex] > 95 && posdefault)
                                 {
-                                    Teilung[o - 2] = 5;
+                                    Teilung[lineIndex - 2] = 5;
                                 }
-                                else if (Dif[o] > 75 && posdefault)
+                                else if (Dif[lineIndex] > 75 && posdefault)
                                 {
-                                    Teilung[o - 2] = 4;
+                                    Teilung[lineIndex - 2] = 4;
                                 }
-                                else if (Dif[o] > 40 && posdefault)
+                                else if (Dif[lineIndex] > 40 && posdefault)
                                 {
-                                    Teilung[o - 2] = 3;
+                                    Teilung[lineIndex - 2] = 3;
                                 }
-                                else if (Dif[o] > 30 && posdefault)
+                                else if (Dif[lineIndex] > 30 && posdefault)
                                 {
-                                    Teilung[o - 2] = 2;
+                                    Teilung[lineIndex - 2] = 2;
                                 }
-                                else if (Dif[o] <= 30 && posdefault)
+                                else if (Dif[lineIndex] <= 30 && posdefault)
                                 {
-                                    Teilung[o - 2] = 1;
+                                    Teilung[lineIndex - 2] = 1;
                                 }
-                                Dif[o] = Dif[o] / Teilung[o - 2];
-                                for (double O = Teilung[o - 2]; O >= 1; O--)
+                                Dif[lineIndex] = Dif[lineIndex] / Teilung[lineIndex - 2];
+                                for (double part = Teilung[lineIndex - 2]; part >= 1; part--)
                                 {
-                                    Position[pos] = Line[o] - ((O - 1) * Dif[o]) - Dif[o] / 2 + 4.8 * Faktor;
+                                    Position[pos] = Line[lineIndex] - ((part - 1) * Dif[lineIndex]) - Dif[lineIndex] / 2 + 4.8 * Faktor;
                                     if (showpositions)
                                     {
                                         Text("pos. " + pos.ToString(), -20, Position[pos], "", 8, "Bold", "r");
@@ -429,7 +426,7 @@ namespace SmartCalc.PDFSharpLibrary
 
             XFontStyle fstyle;
 
-            XFont arialBlack;
+            XFont xfont;
             XRect rec;
             XStringFormat stringAlign = new XStringFormat();
 
@@ -485,7 +482,7 @@ namespace SmartCalc.PDFSharpLibrary
 
 
             XPdfFontOptions fontoptions = new XPdfFontOptions(PdfFontEncoding.WinAnsi, PdfFontEmbedding.Default);
-            arialBlack = new XFont(font, fsize, fstyle, fontoptions);
+            xfont = new XFont(font, fsize, fstyle, fontoptions);
 
 
             #endregion
@@ -512,32 +509,32 @@ namespace SmartCalc.PDFSharpLibrary
             #endregion
 
             if (width == 0 || height == 0)
-                g_ActiveGfx.DrawString(txt, arialBlack, XBrushes.Black, x_pos, y_pos);
+                g_ActiveGfx.DrawString(txt, xfont, XBrushes.Black, x_pos, y_pos);
             else
-                g_ActiveGfx.DrawString(txt, arialBlack, XBrushes.Black, rec, stringAlign);
+                g_ActiveGfx.DrawString(txt, xfont, XBrushes.Black, rec, stringAlign);
         }
 
 
         public void Text(string Text, double xpos, double ypos, string font, double size, string style, string alignment)
         {
             font = "Arial";
-            XFontStyle style1;
+            XFontStyle fontStyle;
             switch (style)
             {
-                case "Regular": style1 = XFontStyle.Regular; break;
-                case "Bold": style1 = XFontStyle.Bold; break;
-                default: style1 = XFontStyle.Regular; break;
+                case "Regular": fontStyle = XFontStyle.Regular; break;
+                case "Bold": fontStyle = XFontStyle.Bold; break;
+                default: fontStyle = XFontStyle.Regular; break;
             }
-            XFont font1 = new XFont(font, size, style1);
-            XBrush Brush1 = XBrushes.Black;
-            XStringFormat stringalign1 = new XStringFormat();
+            XFont xfont = new XFont(font, size, fontStyle);
+            XBrush brush = XBrushes.Black;
+            XStringFormat stringAlign = new XStringFormat();
             switch (alignment)
             {
-                case "l": stringalign1.Alignment = XStringAlignment.Near; stringalign1.LineAlignment = XLineAlignment.BaseLine; break;
-                case "r": stringalign1.Alignment = XStringAlignment.Far; stringalign1.LineAlignment = XLineAlignment.BaseLine; break;
-                default: stringalign1.Alignment = XStringAlignment.Near; stringalign1.LineAlignment = XLineAlignment.BaseLine; break;
+                case "l": stringAlign.Alignment = XStringAlignment.Near; stringAlign.LineAlignment = XLineAlignment.BaseLine; break;
+                case "r": stringAlign.Alignment = XStringAlignment.Far; stringAlign.LineAlignment = XLineAlignment.BaseLine; break;
+                default: stringAlign.Alignment = XStringAlignment.Near; stringAlign.LineAlignment = XLineAlignment.BaseLine; break;
             }
-            pageGraphics.DrawString(Text, font1, Brush1, new XPoint(xpos, ypos), stringalign1);
+            pageGraphics.DrawString(Text, xfont, brush, new XPoint(xpos, ypos), stringAlign);
         }
 
         public void place(int position, string Bezeichnung, string AbdeckPlatte, string Menge, string Einheit, string Bestellnummer, string Preis, string Gesamt)

@@ -35,45 +35,45 @@ namespace SmartCalc.PDFSharpLibrary
 			document.Open();
 
 			// Верхний информационный блок
-			float Width1 = pageTopWidthX;
-			float Height1 = head.Height * pageTopWidthX / head.Width;
-			head.SetAbsolutePosition(pageTopValue, pageHeightY - Height1);
-			head.ScaleAbsolute(Width1, Height1);
+			float headWidth = pageTopWidthX;
+			float headHeight = head.Height * pageTopWidthX / head.Width;
+			head.SetAbsolutePosition(pageTopValue, pageHeightY - headHeight);
+			head.ScaleAbsolute(headWidth, headHeight);
 
 			Image orderForm = Image.GetInstance(serverPath + "Materialaufstellung.jpg");
-			orderForm.SetAbsolutePosition(pageTopValue + 265, pageHeightY - Height1 + 90);
+			orderForm.SetAbsolutePosition(pageTopValue + 265, pageHeightY - headHeight + 90);
 			orderForm.ScalePercent(50f);
 
 			// Ширина, высота картинки справа с Bestellformular_blank
-			float Height2 = pageWidthX;
-			float Width2 = equipment.Width * pageWidthX / equipment.Height;
+			float equipmentHeight = pageWidthX;
+			float equipmentWidth = equipment.Width * pageWidthX / equipment.Height;
 
 			// Правые фигуры по умолчанию
-			equipment.SetAbsolutePosition(Width1 - Width2 + pageTopValue, pageHeightY - Height1 - Height2);
-			equipment.ScaleAbsolute(Width2, Height2);
+			equipment.SetAbsolutePosition(headWidth - equipmentWidth + pageTopValue, pageHeightY - headHeight - equipmentHeight);
+			equipment.ScaleAbsolute(equipmentWidth, equipmentHeight);
 
 			// Левые фигуры по умолчанию
-			float x = main.Width * pageWidthX / main.Height;
-			float y = pageWidthX - 10; // Высота 585
-			float z = 10f;
+			float mainWidth = main.Width * pageWidthX / main.Height;
+			float mainHeight = pageWidthX - 10; // Высота 585
+			float mainOffset = 10f;
 
 			// Если у левых фигур слишком большая ширина, то вписываем по ней
-			if (x > pageTopWidthX - Width2)
+			if (mainWidth > pageTopWidthX - equipmentWidth)
 			{
-				x = pageTopWidthX - Width2;
-				y = main.Height * x / main.Width;
-				z = pageWidthX - y;
+				mainWidth = pageTopWidthX - equipmentWidth;
+				mainHeight = main.Height * mainWidth / main.Width;
+				mainOffset = pageWidthX - mainHeight;
 			}
 
 			// Левые фигуры
-			main.SetAbsolutePosition((pageTopWidthX - Width2 - x) / 2f + pageTopValue, pageHeightY + z - Height1 - Height2 - ((Height2 - y) / 2.0f));
-			main.ScaleAbsolute(x, y);
+			main.SetAbsolutePosition((pageTopWidthX - equipmentWidth - mainWidth) / 2f + pageTopValue, pageHeightY + mainOffset - headHeight - equipmentHeight - ((equipmentHeight - mainHeight) / 2.0f));
+			main.ScaleAbsolute(mainWidth, mainHeight);
 
 			// Нижний информационный блок
-			float Width3 = pageTopWidthX;
-			float Height3 = footer.Height * pageTopWidthX / footer.Width;
-			footer.SetAbsolutePosition(pageTopValue, pageHeightY - Height1 - Height2 - Height3);
-			footer.ScaleAbsolute(Width3, Height3);
+			float footerWidth = pageTopWidthX;
+			float footerHeight = footer.Height * pageTopWidthX / footer.Width;
+			footer.SetAbsolutePosition(pageTopValue, pageHeightY - headHeight - equipmentHeight - footerHeight);
+			footer.ScaleAbsolute(footerWidth, footerHeight);
 		
 			// Добавление картинок в документ
 			document.Add(main);
@@ -99,7 +99,7 @@ namespace SmartCalc.PDFSharpLibrary
 			{
 				Font font = FontFactory.GetFont("Arial", 8, Font.BOLD);
 				cb.SetFontAndSize(font.GetCalculatedBaseFont(false), 17);
-				cb.ShowTextAligned(Element.ALIGN_LEFT, "Bestellung", pageTopValue + 271, pageHeightY - Height1 + 94, 0);
+				cb.ShowTextAligned(Element.ALIGN_LEFT, "Bestellung", pageTopValue + 271, pageHeightY - headHeight + 94, 0);
 			}
 
 			// Обычный шрифт запчасти в таблице
@@ -207,13 +207,13 @@ namespace SmartCalc.PDFSharpLibrary
 			Font fontArial = FontFactory.GetFont("Arial", 8, Font.BOLD);
 			Font fontArial10 = FontFactory.GetFont("Arial", 10, Font.BOLD);
 			Font fontHelvetica = FontFactory.GetFont("Helvetica", 10);
-			BaseFont bf_AvantGarde_Book = BaseFont.CreateFont("Helvetica", "Cp1252", false);
+			BaseFont bfHelvetica = BaseFont.CreateFont("Helvetica", "Cp1252", false);
 
 			y = pageHeight - 66;
 			cb.SetFontAndSize(fontArial.GetCalculatedBaseFont(false), 10);
 			cb.ShowTextAligned(Element.ALIGN_LEFT, calc.GetTextVariable("Anrede") + " " + calc.GetTextVariable("Name"), 8, y, 0);
 
-			cb.SetFontAndSize(bf_AvantGarde_Book, 10);
+			cb.SetFontAndSize(bfHelvetica, 10);
 			cb.ShowTextAligned(Element.ALIGN_RIGHT, "Datum: " + calc.GetTextVariable("Datum"), 425, y, 0);
 			cb.EndText();
 
@@ -234,14 +234,14 @@ namespace SmartCalc.PDFSharpLibrary
 			}
 
 			phrase.Append("   ");
-			Phrase phrase1 = new Phrase(phrase.ToString(), fontArial10);
-			Phrase phrase2 = new Phrase(calc.GetTextVariable("Telefon") + "  " + calc.GetTextVariable("Mail"), fontHelvetica);
+			Phrase addressPhrase = new Phrase(phrase.ToString(), fontArial10);
+			Phrase contactPhrase = new Phrase(calc.GetTextVariable("Telefon") + "  " + calc.GetTextVariable("Mail"), fontHelvetica);
 
 			y = pageHeight - 65;
 
 			column.SetSimpleColumn(8, y, 430f, 15f, 15f, Element.ALIGN_LEFT);
-			column.AddText(phrase1);
-			column.AddText(phrase2);
+			column.AddText(addressPhrase);
+			column.AddText(contactPhrase);
 			column.Go();
 
 			cb.BeginText();
@@ -250,12 +250,12 @@ namespace SmartCalc.PDFSharpLibrary
 
 			if (calc.GetTextVariable("Bauvorhaben") != null && !calc.GetTextVariable("Bauvorhaben").Equals(""))
 			{
-				cb.SetFontAndSize(bf_AvantGarde_Book, 10);
+				cb.SetFontAndSize(bfHelvetica, 10);
 				cb.ShowTextAligned(Element.ALIGN_LEFT, calc.GetTextVariable("Bauvorhaben"), 8, y, 0);
 			}
 			if (calc.GetTextVariable("Info") != null && !calc.GetTextVariable("Info").Equals(""))
 			{
-				cb.SetFontAndSize(bf_AvantGarde_Book, 9);
+				cb.SetFontAndSize(bfHelvetica, 9);
 				cb.ShowTextAligned(Element.ALIGN_RIGHT, calc.GetTextVariable("Info"), 425f, y, 0);
 			}
 
@@ -264,14 +264,14 @@ namespace SmartCalc.PDFSharpLibrary
 			y -= 12f;
 			if (calc.GetTextVariable("AnbieterName") != null && !calc.GetTextVariable("AnbieterName").Equals(""))
 			{
-				cb.SetFontAndSize(bf_AvantGarde_Book, 9);
+				cb.SetFontAndSize(bfHelvetica, 9);
 				cb.ShowTextAligned(Element.ALIGN_LEFT, calc.GetTextVariable("AnbieterName"), 7, y, 0);
 			}
 
 			y -= 12f;
 			if (calc.GetTextVariable("AnbieterAdresse") != null && !calc.GetTextVariable("AnbieterAdresse").Equals(""))
 			{
-				cb.SetFontAndSize(bf_AvantGarde_Book, 9);
+				cb.SetFontAndSize(bfHelvetica, 9);
 				cb.ShowTextAligned(Element.ALIGN_LEFT, calc.GetTextVariable("AnbieterAdresse"), 7, y, 0);
 			}
 
@@ -279,7 +279,7 @@ namespace SmartCalc.PDFSharpLibrary
 			if (!string.IsNullOrEmpty(calc.GetTextVariable("AnbieterOrt")) ||
 				!string.IsNullOrEmpty(calc.GetTextVariable("AnbieterTelefon")))
 			{
-				cb.SetFontAndSize(bf_AvantGarde_Book, 9);
+				cb.SetFontAndSize(bfHelvetica, 9);
 				phrase = new StringBuilder();
 				if (!string.IsNullOrEmpty(calc.GetTextVariable("AnbieterOrt")))
 				{
@@ -306,28 +306,28 @@ namespace SmartCalc.PDFSharpLibrary
 			y -= 14f;
 			if (calc.GetTextVariable("SbName") != null && !calc.GetTextVariable("SbName").Equals(""))
 			{
-				cb.SetFontAndSize(bf_AvantGarde_Book, 9);
+				cb.SetFontAndSize(bfHelvetica, 9);
 				cb.ShowTextAligned(Element.ALIGN_LEFT, calc.GetTextVariable("SbName"), 7, y, 0);
 			}
 			y -= 12f;
 			if (calc.GetTextVariable("SbTelefon") != null && !calc.GetTextVariable("SbTelefon").Equals(""))
 			{
-				cb.SetFontAndSize(bf_AvantGarde_Book, 9);
+				cb.SetFontAndSize(bfHelvetica, 9);
 				cb.ShowTextAligned(Element.ALIGN_LEFT, calc.GetTextVariable("SbTelefon"), 7, y, 0);
 			}
 
 			y = pageHeight - 122.5f;
-			cb.SetFontAndSize(bf_AvantGarde_Book, 10);
+			cb.SetFontAndSize(bfHelvetica, 10);
 			cb.ShowTextAligned(Element.ALIGN_LEFT, calc.vars["Höhe"].Value.ToString() + " m", 330, y, 0);
 
 			y = pageHeight - 134.5f;
-			cb.SetFontAndSize(bf_AvantGarde_Book, 10);
+			cb.SetFontAndSize(bfHelvetica, 10);
 			cb.ShowTextAligned(Element.ALIGN_LEFT, calc.HauptArtikel.Article.Number, 330, y, 0);
 
 			if (calc.vars["Kamintyp"].Value.ToString() != "EK" && calc.vars["Kamintyp"].Value.ToString() != "EDW")
 			{
 				y = showDetails ? pageHeight - 193 : pageHeight - 159;
-				cb.SetFontAndSize(bf_AvantGarde_Book, 7);
+				cb.SetFontAndSize(bfHelvetica, 7);
 				cb.ShowTextAligned(Element.ALIGN_RIGHT, calc.HauptArtikel.Article.Dimension + " cm", 390, y, 0);
 			}
 			else
@@ -349,7 +349,7 @@ namespace SmartCalc.PDFSharpLibrary
 				}
 
 				y = pageHeight - 146.5f;
-				cb.SetFontAndSize(bf_AvantGarde_Book, 10);
+				cb.SetFontAndSize(bfHelvetica, 10);
 				cb.ShowTextAligned(Element.ALIGN_LEFT, offset, 330, y, 0);
 			}
 
@@ -421,10 +421,10 @@ namespace SmartCalc.PDFSharpLibrary
 			{
 				y = pageHeight - 620;
 			}
-			cb.SetFontAndSize(bf_AvantGarde_Book, 8);
+			cb.SetFontAndSize(bfHelvetica, 8);
 			cb.ShowTextAligned(Element.ALIGN_RIGHT, "Gewicht Kamin: ca. " + calc.CalcWeight() + " kg", 390, y, 0);
 
-			cb.SetFontAndSize(bf_AvantGarde_Book, 7);
+			cb.SetFontAndSize(bfHelvetica, 7);
 			foreach (Position positionPart in calc.ZusatzArtikel)
 			{
 				if (positionPart.Article.Number.StartsWith("AP"))
@@ -539,13 +539,13 @@ namespace SmartCalc.PDFSharpLibrary
 			float pageHeight = 839f;
 
 			Font fontArial = FontFactory.GetFont("Arial", 8, Font.BOLD);
-			BaseFont bf_AvantGarde_Book = BaseFont.CreateFont("Helvetica", "Cp1252", false);
+			BaseFont bfHelvetica = BaseFont.CreateFont("Helvetica", "Cp1252", false);
 
 			if (calc.vars["Kaminkopf"].Value != null && calc.vars["Kaminkopf"].Value.ToString() == "ja")
 			{
 				x = 357;
 				y = pageHeight - 711;
-				cb.SetFontAndSize(bf_AvantGarde_Book, 7);
+				cb.SetFontAndSize(bfHelvetica, 7);
 				if (prices.DiscountChimneyTop == 0)
 				{
 					cb.ShowTextAligned(Element.ALIGN_LEFT, "Listenpreis", x, y, 0);
@@ -558,7 +558,7 @@ namespace SmartCalc.PDFSharpLibrary
 				cb.ShowTextAligned(Element.ALIGN_LEFT, "Kaminkopf:", x, y, 0);
 				x = 290;
 				y = pageHeight - 763;
-				cb.SetFontAndSize(bf_AvantGarde_Book, 8);
+				cb.SetFontAndSize(bfHelvetica, 8);
 				cb.ShowTextAligned(Element.ALIGN_LEFT, calc.vars["Struktur Kaminkopf"].Value.ToString(), x, y, 0);
 				y = pageHeight - 779;
 				cb.ShowTextAligned(Element.ALIGN_LEFT, calc.vars["Farbe Kaminkopf"].Value.ToString(), x, y, 0);
@@ -587,7 +587,7 @@ namespace SmartCalc.PDFSharpLibrary
 			{
 				x = 357;
 				y = pageHeight - 711;
-				cb.SetFontAndSize(bf_AvantGarde_Book, 7);
+				cb.SetFontAndSize(bfHelvetica, 7);
 				if (prices.DiscountChimney == 0)
 				{
 					cb.ShowTextAligned(Element.ALIGN_LEFT, "Listenpreis", x, y, 0);
@@ -600,11 +600,11 @@ namespace SmartCalc.PDFSharpLibrary
 				cb.ShowTextAligned(Element.ALIGN_LEFT, "Aufsatz:", x, y, 0);
 				x = 235;
 				y = pageHeight - 733;
-				cb.SetFontAndSize(bf_AvantGarde_Book, 8);
+				cb.SetFontAndSize(bfHelvetica, 8);
 				cb.ShowTextAligned(Element.ALIGN_LEFT, calc.vars["Edelstahlaufsatz"].Value.ToString(), x, y, 0);
 				x = 250;
 				y = pageHeight - 746;
-				cb.SetFontAndSize(bf_AvantGarde_Book, 7);
+				cb.SetFontAndSize(bfHelvetica, 7);
 				if (calc.vars["Putztür Edelstahlaufsatz"].Value != null && calc.vars["Putztür Edelstahlaufsatz"].Value.ToString() == "ja")
 				{
 					y -= 8;
@@ -638,16 +638,16 @@ namespace SmartCalc.PDFSharpLibrary
 				// блок "Варианты"
 				if (prices.ExtraChargeVariant != 0)
 				{
-					// Ekstra Aufschlag
+					// Extra Aufschlag
 					x = 237;
 					y = pageHeight - 736;
-					cb.SetFontAndSize(bf_AvantGarde_Book, 7);
+					cb.SetFontAndSize(bfHelvetica, 7);
 					cb.ShowTextAligned(Element.ALIGN_LEFT, String.Format("{0:0} %", prices.ExtraChargeVariant), x, y, 0);
 
 					// Цены
 					x = 410;
 					// Экстра цена
-					cb.SetFontAndSize(bf_AvantGarde_Book, 8);
+					cb.SetFontAndSize(bfHelvetica, 8);
 					cb.ShowTextAligned(Element.ALIGN_RIGHT, String.Format("{0:# ##0.00} €", prices.ExtraPriceChimneyVariant), x, y, 0);
 					// Цена за единицу
 					y = pageHeight - 720;
@@ -673,7 +673,7 @@ namespace SmartCalc.PDFSharpLibrary
 					x = 467;
 				}
 				y = pageHeight - 711;
-				cb.SetFontAndSize(bf_AvantGarde_Book, 7);
+				cb.SetFontAndSize(bfHelvetica, 7);
 				if (prices.DiscountChimney == 0)
 				{
 					cb.ShowTextAligned(Element.ALIGN_LEFT, "Listenpreis", x, y, 0);
@@ -695,7 +695,7 @@ namespace SmartCalc.PDFSharpLibrary
 				// Цены
 				x = 585;
 				// Цена за единицу
-				cb.SetFontAndSize(bf_AvantGarde_Book, 8);
+				cb.SetFontAndSize(bfHelvetica, 8);
 				cb.ShowTextAligned(Element.ALIGN_RIGHT, String.Format("{0:# ##0.00} €", prices.PriceChimney), x, y, 0);
 				// Доставка
 				y = pageHeight - 744;
@@ -733,13 +733,12 @@ namespace SmartCalc.PDFSharpLibrary
 			}
 			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Path.GetFullPath(path));
 			XImage image = XImage.FromFile(path);
-			double widthPoint = image.PointWidth;
 			double heightPoint = image.PointHeight;
 
 			i = 0;
 			for (double y = 50; y < bitmap.Height - 3; y++)
 			{
-				int currentPage = (int)(y / (bitmap.Height / heightPoint));
+				int pointY = (int)(y / (bitmap.Height / heightPoint));
 				if (bitmap.GetPixel(640, (int)y).ToString() == "Color [A=255, R=255, G=255, B=255]")
 				{
 					if (bitmap.GetPixel(640, (int)y + 1).ToString() != "Color [A=255, R=255, G=255, B=255]")
@@ -747,7 +746,7 @@ namespace SmartCalc.PDFSharpLibrary
 						if (bitmap.GetPixel(640, (int)y + 2).ToString() != "Color [A=255, R=255, G=255, B=255]")
 						{
 							i++;
-							positionLine[i] = currentPage * 1.05;
+							positionLine[i] = pointY * 1.05;
 							positionOffset[i] = positionLine[i] - positionLine[i - 1];
 							if (i >= 2)
 							{
