@@ -28,7 +28,7 @@ namespace Kalkulationsprogramm
         private long _saveID;
         #endregion
 
-        #region Costructor
+        #region Constructor
         public ViewModel()
         {
             CopyIfMissing(Properties.Settings.Default.dbFile, Properties.Settings.Default.workDbFile);
@@ -192,7 +192,7 @@ namespace Kalkulationsprogramm
                             {
                                 BuildingProject = rdr.GetValue(rdr.GetOrdinal("BuildingProject")).ToString(),
                                 Chimney = rdr.GetValue(rdr.GetOrdinal("Chimney")).ToString(),
-                                Created = rdr.GetString(rdr.GetOrdinal("Created")).ToString(),
+                                Created = rdr.GetString(rdr.GetOrdinal("Created")),
                                 Customer = rdr.GetValue(rdr.GetOrdinal("Customer")).ToString(),
                                 Date = rdr.GetValue(rdr.GetOrdinal("Date")).ToString(),
                                 DiscountChimney = rdr.GetValue(rdr.GetOrdinal("DiscountChimney")) as decimal?,
@@ -218,7 +218,7 @@ namespace Kalkulationsprogramm
                             }
                             else
                             {
-                                calc.SetVariable(rdr.GetValue(rdr.GetOrdinal("Key")).ToString(), (object)rdr.GetValue(rdr.GetOrdinal("ValueString")).ToString());
+                                calc.SetVariable(rdr.GetValue(rdr.GetOrdinal("Key")).ToString(), rdr.GetValue(rdr.GetOrdinal("ValueString")).ToString());
                             }
                         }
                     }
@@ -692,10 +692,10 @@ namespace Kalkulationsprogramm
 
         private List<Item> GetScope(string name)
         {
-            List<object> status = _calc.GetScope(name);
+            List<object> scope = _calc.GetScope(name);
             List<Item> liste = new List<Item>();
             int code = 0;
-            foreach (object item in status)
+            foreach (object item in scope)
             {
                 liste.Add(new Item { Code = code++, Name = item.ToString() });
             }
@@ -754,7 +754,7 @@ namespace Kalkulationsprogramm
                     {
                         BuildingProject = rdr.GetValue(rdr.GetOrdinal("BuildingProject")).ToString(),
                         Chimney = rdr.GetValue(rdr.GetOrdinal("Chimney")).ToString(),
-                        Created = rdr.GetString(rdr.GetOrdinal("Created")).ToString(),
+                        Created = rdr.GetString(rdr.GetOrdinal("Created")),
                         Customer = rdr.GetValue(rdr.GetOrdinal("Customer")).ToString(),
                         Date = rdr.GetValue(rdr.GetOrdinal("Date")).ToString(),
                         DiscountChimney = rdr.GetValue(rdr.GetOrdinal("DiscountChimney")) as decimal?,
@@ -1232,74 +1232,73 @@ namespace Kalkulationsprogramm
             get { return _Height; }
             set 
             {
-                double x = value;
-                double tmpVal = x - Math.Floor(x);
-                double val = Math.Floor(x);
+                double fraction = value - Math.Floor(value);
+                double val = Math.Floor(value);
                 if (Kamintyp.Code.Equals("EDW") || Kamintyp.Code.Equals("EK"))
                 {
-                    if (x > 30.0)
+                    if (value > 30.0)
                     {
                         val = 30.0;
                     }
-                    else if (x < 3.0)
+                    else if (value < 3.0)
                     {
                         val = 3.0;
                     }
-                    else if (tmpVal > 0.75)
+                    else if (fraction > 0.75)
                     {
                         val = val + 1.0;
                     }
-                    else if (tmpVal > 0.25)
+                    else if (fraction > 0.25)
                     {
                         val = val + 0.5;
                     }
                 }
                 else if (Kamintyp.Code.Equals("RU PLUS"))
                 {
-                    if (x > 30.0)
+                    if (value > 30.0)
                     {
                         val = 30.0;
                     }
-                    else if (x < 3.0)
+                    else if (value < 3.0)
                     {
                         val = 3.0;
                     }
-                    else if (tmpVal > 0.87)
+                    else if (fraction > 0.87)
                     {
                         val = val + 1.0;
                     }
-                    else if (tmpVal > 0.62)
+                    else if (fraction > 0.62)
                     {
                         val = val + 0.75;
                     }
-                    else if (tmpVal > 0.37)
+                    else if (fraction > 0.37)
                     {
                         val = val + 0.5;
                     }
-                    else if (tmpVal > 0.12)
+                    else if (fraction > 0.12)
                     {
                         val = val + 0.25;
                     }
                 }
                 else
                 {
-                    if (x > 30.0)
+                    if (value > 30.0)
                     {
                         val = 30.0;
                     }
-                    else if (x < 3.0)
+                    else if (value < 3.0)
                     {
                         val = 3.0;
                     }
-                    else if (tmpVal > 0.85)
+                    else if (fraction > 0.85)
                     {
                         val = val + 1.0;
                     }
-                    else if (tmpVal >= 0.5)
+                    else if (fraction >= 0.5)
                     {
                         val = val + 0.66;
                     }
-                    else if (tmpVal > 0.15)
+                    else if (fraction > 0.15)
                     {
                         val = val + 0.33;
                     }

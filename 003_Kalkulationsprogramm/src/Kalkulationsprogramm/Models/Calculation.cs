@@ -43,11 +43,11 @@ namespace Kalkulationsprogramm.Models
         public string Anschlussrosette { get; set; }
         public string Wandabstand75 { get; set; }
         public string Darstellung { get; set; }
-        public System.Collections.Generic.List<SmartCalc.Calc.Position> Positions { get; set; }
-        public System.Collections.Generic.List<SmartCalc.Calc.Position> PartList { get; set; }
-        public System.Collections.Generic.List<SmartCalc.Calc.Position> SpecialList { get; set; }
-        public System.Collections.Generic.List<SmartCalc.Calc.EntityFramework.Testcase> Testcases { get; set; }
-        public System.Collections.Generic.List<string> Status { get; set; }
+        public List<SmartCalc.Calc.Position> Positions { get; set; }
+        public List<SmartCalc.Calc.Position> PartList { get; set; }
+        public List<SmartCalc.Calc.Position> SpecialList { get; set; }
+        public List<SmartCalc.Calc.EntityFramework.Testcase> Testcases { get; set; }
+        public List<string> Status { get; set; }
         public double KaminGewicht { get; set; } = 0.0;
         public decimal KaminkopfNetto { get; set; }
         public string KaminkopfFracht { get; set; }

@@ -9,7 +9,7 @@ namespace Kalkulationsprogramm.Models
 
         public override string ToString()
         {
-            return this.Name.ToString();
+            return this.Name;
         }
         public override bool Equals(object obj)
         {

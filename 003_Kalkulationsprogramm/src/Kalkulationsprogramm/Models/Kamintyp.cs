@@ -20,14 +20,14 @@ namespace Kalkulationsprogramm.Models
             {
                 return false;
             }
-            Kamintyp objAsPart = obj as Kamintyp;
-            if (objAsPart == null)
+            Kamintyp kamintyp = obj as Kamintyp;
+            if (kamintyp == null)
             {
                 return false;
             }
             else
             {
-                return Code.Equals(objAsPart.Code);
+                return Code.Equals(kamintyp.Code);
             }
         }
 
