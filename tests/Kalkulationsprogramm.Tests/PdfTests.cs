@@ -117,6 +117,26 @@ public class PdfTests
         {
             Assert.Contains(p.Quantity + " " + p.Article.QuantityUnit + " " + p.Article.ReferenceNumber, text);
         }
+
+        // an images folder without the order form: the offer fails and leaves its file free
+        string grafik = Kalkulationsprogramm.Properties.Settings.Default.GrafikPath;
+        Directory.CreateDirectory("Bereiche");
+        foreach (string image in Directory.GetFiles(grafik, "*bereich.jpg"))
+        {
+            File.Copy(image, Path.Combine("Bereiche", Path.GetFileName(image)), true);
+        }
+        Kalkulationsprogramm.Properties.Settings.Default.GrafikPath = "Bereiche";
+        try
+        {
+            Assert.Throws<FileNotFoundException>(() => vm.PDF());
+        }
+        finally
+        {
+            Kalkulationsprogramm.Properties.Settings.Default.GrafikPath = grafik;
+        }
+        using (new FileStream(Offer, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+        {
+        }
     }
 
     [Fact]
@@ -131,6 +151,7 @@ public class PdfTests
         PDF pdf = new PDF();
         pdf.addPage(5, 5, 5, 5, 0);
         pdf.addImage(images + "Kaestchen.jpg", 10, 10, 40, 20, 0);
+        pdf.addImage(images + "Kaestchen.jpg", 10, 10, 300, 150, 0);
         pdf.PicturePos(images + "Kopfbereich.jpg", images + "Grafikbereich.jpg", images + "Zubehoerbereich.jpg", images + "Fussbereich.jpg", "");
         for (int i = 0; i < 24; i++)
         {
@@ -145,10 +166,12 @@ public class PdfTests
         string text = Read(file, out count);
         Assert.Contains("Kamin RU EZ 16 10 m 400101 190,00 1 900,00", text);
         Assert.Contains("Angebot Huber", text);
-        Assert.Equal(5, count);
+        Assert.Equal(6, count);
         using (PdfDocument document = PdfDocument.Open(file))
         {
             Assert.Contains(document.GetPage(1).GetImages(), i => Math.Abs(i.Bounds.Width - 40 / 0.3527) < 1 && Math.Abs(i.Bounds.Height - 20 / 0.3527) < 1);
+            // scaled down to the width of the page inside its margins, and kept inside them
+            Assert.Contains(document.GetPage(1).GetImages(), i => Math.Abs(i.Bounds.Left - 5 / 0.3527) < 1 && Math.Abs(i.Bounds.Right - (document.GetPage(1).Width - 5 / 0.3527)) < 1);
         }
 
         PDF standard = new PDF();

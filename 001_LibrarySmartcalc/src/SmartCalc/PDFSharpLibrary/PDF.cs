@@ -276,6 +276,7 @@ namespace SmartCalc.PDFSharpLibrary
                     }
                 }
             }
+            bitmap.Dispose();
             #endregion
         }
 
@@ -319,11 +320,11 @@ namespace SmartCalc.PDFSharpLibrary
 
             //check if position out of area
 
-            if (g_img.PointWidth + x_pos > g_rec.Width)
-                x_pos = g_rec.Width - g_img.PointWidth;
+            if (ns_width + x_pos > g_rec.Width)
+                x_pos = g_rec.Width - ns_width;
 
-            if (g_img.PointHeight + y_pos > g_rec.Height)
-                y_pos = g_rec.Height - g_img.PointHeight;
+            if (ns_height + y_pos > g_rec.Height)
+                y_pos = g_rec.Height - ns_height;
 
 
             pageGraphics.DrawImage(g_img, x_pos, y_pos, ns_width, ns_height);
@@ -640,6 +641,7 @@ namespace SmartCalc.PDFSharpLibrary
                 width = 1553 / (bitmap.Width / g_img.PointWidth) * faktor;
             if (bitmap.Height == 1567)
                 height = 1569 / (bitmap.Height / g_img.PointHeight) * faktor;
+            bitmap.Dispose();
 
             g_ActiveGfx.DrawImage(g_img, 0, 0, width, height);
 

@@ -28,174 +28,176 @@ namespace SmartCalc.PDFSharpLibrary
 			Image equipment = Image.GetInstance(serverPath + graph["Equipment"]);
 			Image footer = Image.GetInstance(serverPath + graph["Footer"]);
 
-			FileStream fileStream = new FileStream(path, FileMode.Create);
-			Document document = new Document(PageSize.A4); // Создание документа 210х297 мм
-			PdfWriter writer = PdfWriter.GetInstance(document, fileStream);
-
-			document.Open();
-
-			// Верхний информационный блок
-			float headWidth = pageTopWidthX;
-			float headHeight = head.Height * pageTopWidthX / head.Width;
-			head.SetAbsolutePosition(pageTopValue, pageHeightY - headHeight);
-			head.ScaleAbsolute(headWidth, headHeight);
-
-			Image orderForm = Image.GetInstance(serverPath + "Materialaufstellung.jpg");
-			orderForm.SetAbsolutePosition(pageTopValue + 265, pageHeightY - headHeight + 90);
-			orderForm.ScalePercent(50f);
-
-			// Ширина, высота картинки справа с Bestellformular_blank
-			float equipmentHeight = pageWidthX;
-			float equipmentWidth = equipment.Width * pageWidthX / equipment.Height;
-
-			// Правые фигуры по умолчанию
-			equipment.SetAbsolutePosition(headWidth - equipmentWidth + pageTopValue, pageHeightY - headHeight - equipmentHeight);
-			equipment.ScaleAbsolute(equipmentWidth, equipmentHeight);
-
-			// Левые фигуры по умолчанию
-			float mainWidth = main.Width * pageWidthX / main.Height;
-			float mainHeight = pageWidthX - 10; // Высота 585
-			float mainOffset = 10f;
-
-			// Если у левых фигур слишком большая ширина, то вписываем по ней
-			if (mainWidth > pageTopWidthX - equipmentWidth)
+			using (FileStream fileStream = new FileStream(path, FileMode.Create))
 			{
-				mainWidth = pageTopWidthX - equipmentWidth;
-				mainHeight = main.Height * mainWidth / main.Width;
-				mainOffset = pageWidthX - mainHeight;
-			}
+				Document document = new Document(PageSize.A4); // Создание документа 210х297 мм
+				PdfWriter writer = PdfWriter.GetInstance(document, fileStream);
 
-			// Левые фигуры
-			main.SetAbsolutePosition((pageTopWidthX - equipmentWidth - mainWidth) / 2f + pageTopValue, pageHeightY + mainOffset - headHeight - equipmentHeight - ((equipmentHeight - mainHeight) / 2.0f));
-			main.ScaleAbsolute(mainWidth, mainHeight);
+				document.Open();
 
-			// Нижний информационный блок
-			float footerWidth = pageTopWidthX;
-			float footerHeight = footer.Height * pageTopWidthX / footer.Width;
-			footer.SetAbsolutePosition(pageTopValue, pageHeightY - headHeight - equipmentHeight - footerHeight);
-			footer.ScaleAbsolute(footerWidth, footerHeight);
+				// Верхний информационный блок
+				float headWidth = pageTopWidthX;
+				float headHeight = head.Height * pageTopWidthX / head.Width;
+				head.SetAbsolutePosition(pageTopValue, pageHeightY - headHeight);
+				head.ScaleAbsolute(headWidth, headHeight);
+
+				Image orderForm = Image.GetInstance(serverPath + "Materialaufstellung.jpg");
+				orderForm.SetAbsolutePosition(pageTopValue + 265, pageHeightY - headHeight + 90);
+				orderForm.ScalePercent(50f);
+
+				// Ширина, высота картинки справа с Bestellformular_blank
+				float equipmentHeight = pageWidthX;
+				float equipmentWidth = equipment.Width * pageWidthX / equipment.Height;
+
+				// Правые фигуры по умолчанию
+				equipment.SetAbsolutePosition(headWidth - equipmentWidth + pageTopValue, pageHeightY - headHeight - equipmentHeight);
+				equipment.ScaleAbsolute(equipmentWidth, equipmentHeight);
+
+				// Левые фигуры по умолчанию
+				float mainWidth = main.Width * pageWidthX / main.Height;
+				float mainHeight = pageWidthX - 10; // Высота 585
+				float mainOffset = 10f;
+
+				// Если у левых фигур слишком большая ширина, то вписываем по ней
+				if (mainWidth > pageTopWidthX - equipmentWidth)
+				{
+					mainWidth = pageTopWidthX - equipmentWidth;
+					mainHeight = main.Height * mainWidth / main.Width;
+					mainOffset = pageWidthX - mainHeight;
+				}
+
+				// Левые фигуры
+				main.SetAbsolutePosition((pageTopWidthX - equipmentWidth - mainWidth) / 2f + pageTopValue, pageHeightY + mainOffset - headHeight - equipmentHeight - ((equipmentHeight - mainHeight) / 2.0f));
+				main.ScaleAbsolute(mainWidth, mainHeight);
+
+				// Нижний информационный блок
+				float footerWidth = pageTopWidthX;
+				float footerHeight = footer.Height * pageTopWidthX / footer.Width;
+				footer.SetAbsolutePosition(pageTopValue, pageHeightY - headHeight - equipmentHeight - footerHeight);
+				footer.ScaleAbsolute(footerWidth, footerHeight);
 		
-			// Добавление картинок в документ
-			document.Add(main);
-			document.Add(head);
-			if (!string.IsNullOrEmpty(calc.GetTextVariable("Bestellung")))
-			{
-				document.Add(orderForm);
-			}
-
-			document.Add(footer);
-			document.Add(equipment);
-
-			// Данные с графиком позиций
-			List<float> pdfPositions = Positions(serverPath + graph["Equipment"], graph["EquipmentCells"]);
-			List<int> tableRows = new List<int>();
-			int poscount = int.Parse(graph["EquipmentCells"].Split(';').Last());
-
-			// Запись текста в PDF
-			PdfContentByte cb = writer.DirectContent;
-			cb.BeginText();
-
-			if (!string.IsNullOrEmpty(calc.GetTextVariable("Bestellung")))
-			{
-				Font font = FontFactory.GetFont("Arial", 8, Font.BOLD);
-				cb.SetFontAndSize(font.GetCalculatedBaseFont(false), 17);
-				cb.ShowTextAligned(Element.ALIGN_LEFT, "Bestellung", pageTopValue + 271, pageHeightY - headHeight + 94, 0);
-			}
-
-			// Обычный шрифт запчасти в таблице
-			BaseFont bf = BaseFont.CreateFont(BaseFont.HELVETICA, "Cp1252", false);
-			cb.SetFontAndSize(bf, 8);
-
-			for (int i = 0; i < pdfPositions.Count; i++)
-			{
-				tableRows.Add(pdfPositions.IndexOf(pdfPositions[i]) + 1);
-			}
-
-			foreach (Position positionPart in calcPositions)
-			{
-				bool bPos;
-				int pos;
-				bool searchRange = false;
-
-				if (!showDetails)
+				// Добавление картинок в документ
+				document.Add(main);
+				document.Add(head);
+				if (!string.IsNullOrEmpty(calc.GetTextVariable("Bestellung")))
 				{
-					pos = (int) positionPart.Article.CalcPos;
-					bPos = true;
+					document.Add(orderForm);
+				}
 
-					if (pos == 1 && positionPart.Quantity != calc.HauptArtikel.Quantity &&
-						(calc.vars["Kamintyp"].Value.ToString() == "EK" || calc.vars["Kamintyp"].Value.ToString() == "EDW"))
+				document.Add(footer);
+				document.Add(equipment);
+
+				// Данные с графиком позиций
+				List<float> pdfPositions = Positions(serverPath + graph["Equipment"], graph["EquipmentCells"]);
+				List<int> tableRows = new List<int>();
+				int poscount = int.Parse(graph["EquipmentCells"].Split(';').Last());
+
+				// Запись текста в PDF
+				PdfContentByte cb = writer.DirectContent;
+				cb.BeginText();
+
+				if (!string.IsNullOrEmpty(calc.GetTextVariable("Bestellung")))
+				{
+					Font font = FontFactory.GetFont("Arial", 8, Font.BOLD);
+					cb.SetFontAndSize(font.GetCalculatedBaseFont(false), 17);
+					cb.ShowTextAligned(Element.ALIGN_LEFT, "Bestellung", pageTopValue + 271, pageHeightY - headHeight + 94, 0);
+				}
+
+				// Обычный шрифт запчасти в таблице
+				BaseFont bf = BaseFont.CreateFont(BaseFont.HELVETICA, "Cp1252", false);
+				cb.SetFontAndSize(bf, 8);
+
+				for (int i = 0; i < pdfPositions.Count; i++)
+				{
+					tableRows.Add(pdfPositions.IndexOf(pdfPositions[i]) + 1);
+				}
+
+				foreach (Position positionPart in calcPositions)
+				{
+					bool bPos;
+					int pos;
+					bool searchRange = false;
+
+					if (!showDetails)
 					{
-						pos = 10;
-					}
-				}
-				else
-				{
-					pos = (int) positionPart.Article.CalcPosDetail;
-					bPos = false;
-				}
+						pos = (int) positionPart.Article.CalcPos;
+						bPos = true;
 
-				if (pos == 0)
-				{
-					pos = poscount + 1;
-					bPos = false;
-					searchRange = true;
-				}
-				while (tableRows.Count > 0)
-				{
-					if (tableRows.Contains(pos))
+						if (pos == 1 && positionPart.Quantity != calc.HauptArtikel.Quantity &&
+							(calc.vars["Kamintyp"].Value.ToString() == "EK" || calc.vars["Kamintyp"].Value.ToString() == "EDW"))
+						{
+							pos = 10;
+						}
+					}
+					else
 					{
-						tableRows.Remove(pos);
-						break;
-					}
-
-					if (pos >= 2 && bPos)
-						pos--;
-					else if(pos > pdfPositions.Count)
-						break;
-                    else
-                    {
-						pos++;
+						pos = (int) positionPart.Article.CalcPosDetail;
 						bPos = false;
 					}
+
+					if (pos == 0)
+					{
+						pos = poscount + 1;
+						bPos = false;
+						searchRange = true;
+					}
+					while (tableRows.Count > 0)
+					{
+						if (tableRows.Contains(pos))
+						{
+							tableRows.Remove(pos);
+							break;
+						}
+
+						if (pos >= 2 && bPos)
+							pos--;
+						else if(pos > pdfPositions.Count)
+							break;
+	                    else
+	                    {
+							pos++;
+							bPos = false;
+						}
+					}
+
+					if (pos > 0 && pos <= pdfPositions.Count)
+					{
+						float posY = pageHeightY - pdfPositions[pos - 1] - 104;
+
+						// Описание
+						if (searchRange)
+						{
+							cb.ShowTextAligned(Element.ALIGN_LEFT, positionPart.Description, 235, posY, 0);
+						}
+						// Количество
+						cb.ShowTextAligned(Element.ALIGN_RIGHT, positionPart.Quantity.ToString(), 421, posY, 0);
+						// Единица измерения [шт]
+						cb.ShowTextAligned(Element.ALIGN_LEFT, positionPart.Article.QuantityUnit, 426, posY, 0);
+						// Артикул, код, контроль
+						cb.ShowTextAligned(Element.ALIGN_LEFT, positionPart.Article.ReferenceNumber, 446, posY, 0);
+						// Цены
+						if (string.IsNullOrEmpty(calc.GetTextVariable("Preise")))
+						{
+							// Цена
+							cb.ShowTextAligned(Element.ALIGN_RIGHT, String.Format("{0:# ##0.00}", positionPart.Singleprice), 543, posY, 0);
+							// Общая цена
+							cb.ShowTextAligned(Element.ALIGN_RIGHT, String.Format("{0:# ##0.00}", positionPart.Totalprice), 587, posY, 0);
+						}
+					}
 				}
 
-				if (pos > 0 && pos <= pdfPositions.Count)
-				{
-					float posY = pageHeightY - pdfPositions[pos - 1] - 104;
+				Text(cb, calc, showDetails, pdfPositions, serverPath);
 
-					// Описание
-					if (searchRange)
-					{
-						cb.ShowTextAligned(Element.ALIGN_LEFT, positionPart.Description, 235, posY, 0);
-					}
-					// Количество
-					cb.ShowTextAligned(Element.ALIGN_RIGHT, positionPart.Quantity.ToString(), 421, posY, 0);
-					// Единица измерения [шт]
-					cb.ShowTextAligned(Element.ALIGN_LEFT, positionPart.Article.QuantityUnit, 426, posY, 0);
-					// Артикул, код, контроль
-					cb.ShowTextAligned(Element.ALIGN_LEFT, positionPart.Article.ReferenceNumber, 446, posY, 0);
-					// Цены
-					if (string.IsNullOrEmpty(calc.GetTextVariable("Preise")))
-					{
-						// Цена
-						cb.ShowTextAligned(Element.ALIGN_RIGHT, String.Format("{0:# ##0.00}", positionPart.Singleprice), 543, posY, 0);
-						// Общая цена
-						cb.ShowTextAligned(Element.ALIGN_RIGHT, String.Format("{0:# ##0.00}", positionPart.Totalprice), 587, posY, 0);
-					}
-				}
+				Preise(cb, calc, prices, showDetails, pdfPositions, serverPath);
+
+				cb.EndText();
+
+				document.NewPage();
+				// Close document.
+				document.Close();
+				writer.Close();
+				fileStream.Close();
 			}
-
-			Text(cb, calc, showDetails, pdfPositions, serverPath);
-
-			Preise(cb, calc, prices, showDetails, pdfPositions, serverPath);
-
-			cb.EndText();
-
-			document.NewPage();
-			// Close document.
-			document.Close();
-			writer.Close();
-			fileStream.Close();
 	}
 
 		private static void Text(PdfContentByte cb, Calculation calc, bool showDetails, List<float> pdfPositions, string serverPath)
@@ -767,6 +769,8 @@ namespace SmartCalc.PDFSharpLibrary
 					}
 				}
 			}
+			bitmap.Dispose();
+			image.Dispose();
 
 			return pdfPositions;
 		}
