@@ -129,4 +129,13 @@ public class TestcaseTests
             }
         }
     }
+
+    [Fact]
+    public void PositionListsAreEqualOnlyWithTheSameItemsAsOftenEach()
+    {
+        XmlPosition kleber = new XmlPosition() { Articlenumber = "KL", Quantity = 2 };
+        XmlPosition putztuer = new XmlPosition() { Articlenumber = "PT", Quantity = 1 };
+        Assert.Equal(new Positions(new List<XmlPosition> { kleber, putztuer }), new Positions(new List<XmlPosition> { putztuer, kleber }));
+        Assert.NotEqual(new Positions(new List<XmlPosition> { kleber, kleber, putztuer }), new Positions(new List<XmlPosition> { kleber, putztuer, putztuer }));
+    }
 }

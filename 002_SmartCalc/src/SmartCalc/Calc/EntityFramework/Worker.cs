@@ -29,44 +29,46 @@ namespace SmartCalc.Calc.EntityFramework {
         }
 
         public static decimal GetChimneyTopPrice(string articlenumber, int height ) {
-            SmartCalcDb db = new SmartCalcDb();
-            Kaminkopf k  = db.KaminkopfDbSet.Find(articlenumber, height);
-            if (k == null) {
-                return decimal.Zero;
+            using (SmartCalcDb db = new SmartCalcDb()) {
+                Kaminkopf k  = db.KaminkopfDbSet.Find(articlenumber, height);
+                if (k == null) {
+                    return decimal.Zero;
+                }
+                return k.Preis;
             }
-            return k.Preis;
         }
 
         public static bool CreateTestcase(Calculation c, string status, int userId) {
-            SmartCalcDb db = new SmartCalcDb();
+            using (SmartCalcDb db = new SmartCalcDb()) {
 
-            Testcase t = new Testcase();
+                Testcase t = new Testcase();
 
-            t.KeyValueList = new List<Input>();
-            foreach (Variable v in c.vars.Values) {
-                if (v.Value != null) {
-                    t.KeyValueList.Add(v.GetKeyValue());
+                t.KeyValueList = new List<Input>();
+                foreach (Variable v in c.vars.Values) {
+                    if (v.Value != null) {
+                        t.KeyValueList.Add(v.GetKeyValue());
+                    }
                 }
-            }
-            t.PositionList = new List<DtoPosition>();
-            foreach (Position p in c.ZusatzArtikel) {
-                t.PositionList.Add(new DtoPosition() { Articlenumber = p.Article.Number, Description = p.Article.Description, Quantity = p.Quantity });
-            }
-            t.SpecialList = new List<DtoPosition>();
-            foreach (Position p in c.SonderArtikel) {
-                t.SpecialList.Add(new DtoPosition() { Articlenumber = p.Article.Number, Description = p.Article.Description, Quantity = p.Quantity });
-            }
-            t.PartList = new List<DtoPosition>();
-            foreach (Position p in c.Stueckliste.Values) {
-                t.PartList.Add(new DtoPosition() { Articlenumber = p.Article.Number, Description = p.Article.Description, Quantity = p.Quantity });
-            }
-            t.Created = DateTime.Now;
-            t.Status = status;
-            t.UserId = userId;
-            db.TestcaseDbSet.Add(t);
-            db.SaveChanges();
+                t.PositionList = new List<DtoPosition>();
+                foreach (Position p in c.ZusatzArtikel) {
+                    t.PositionList.Add(new DtoPosition() { Articlenumber = p.Article.Number, Description = p.Article.Description, Quantity = p.Quantity });
+                }
+                t.SpecialList = new List<DtoPosition>();
+                foreach (Position p in c.SonderArtikel) {
+                    t.SpecialList.Add(new DtoPosition() { Articlenumber = p.Article.Number, Description = p.Article.Description, Quantity = p.Quantity });
+                }
+                t.PartList = new List<DtoPosition>();
+                foreach (Position p in c.Stueckliste.Values) {
+                    t.PartList.Add(new DtoPosition() { Articlenumber = p.Article.Number, Description = p.Article.Description, Quantity = p.Quantity });
+                }
+                t.Created = DateTime.Now;
+                t.Status = status;
+                t.UserId = userId;
+                db.TestcaseDbSet.Add(t);
+                db.SaveChanges();
 
-            return true;
+                return true;
+            }
         }
 
         public static List<Testcase> GetTestcases(Calculation c) {
@@ -198,154 +200,158 @@ namespace SmartCalc.Calc.EntityFramework {
 
         public static long SaveCalc(string saveFile, Calculation c, Prices prices, string description) {
 
-            SaveDb db = new SaveDb();
-            Save s = new Save();
+            using (SaveDb db = new SaveDb()) {
+                Save s = new Save();
 
-            s.Customer = description;
-            s.BuildingProject = c.GetTextVariable("Bauvorhaben");
-            s.Chimney = c.GetTextVariable("Kamintyp");
-            s.Date = c.GetTextVariable("Datum");
-            s.DiscountChimney = prices.DiscountChimney;
-            s.DiscountChimneyTop = prices.DiscountChimneyTop;
-            s.FreightChimney = prices.FreightChimney;
-            s.FreightChimneyTop = prices.FreightChimneyTop;
-            s.Created = DateTime.Now.ToString();
-            db.SaveDbSet.Add(s);
-            db.SaveChanges();
+                s.Customer = description;
+                s.BuildingProject = c.GetTextVariable("Bauvorhaben");
+                s.Chimney = c.GetTextVariable("Kamintyp");
+                s.Date = c.GetTextVariable("Datum");
+                s.DiscountChimney = prices.DiscountChimney;
+                s.DiscountChimneyTop = prices.DiscountChimneyTop;
+                s.FreightChimney = prices.FreightChimney;
+                s.FreightChimneyTop = prices.FreightChimneyTop;
+                s.Created = DateTime.Now.ToString();
+                db.SaveDbSet.Add(s);
+                db.SaveChanges();
 
-            foreach (Variable v in c.vars.Values) {
-                if (v.Value != null) {
-                    Input input = v.GetKeyValue();
-                    input.ID = (int)s.ID;
-                    db.InputDbSet.Add(input);
+                foreach (Variable v in c.vars.Values) {
+                    if (v.Value != null) {
+                        Input input = v.GetKeyValue();
+                        input.ID = (int)s.ID;
+                        db.InputDbSet.Add(input);
+                    }
                 }
-            }
-            db.SaveChanges();
+                db.SaveChanges();
 
-            foreach (String key in c.texts.Keys) {
-                if (c.texts[key] != null) {
-                    InputText input = new InputText();
-                    input.ID = s.ID;
-                    input.Key = key;
-                    input.Value = c.texts[key];
-                    db.InputTextDbSet.Add(input);
+                foreach (String key in c.texts.Keys) {
+                    if (c.texts[key] != null) {
+                        InputText input = new InputText();
+                        input.ID = s.ID;
+                        input.Key = key;
+                        input.Value = c.texts[key];
+                        db.InputTextDbSet.Add(input);
+                    }
                 }
-            }
-            db.SaveChanges();
+                db.SaveChanges();
 
-            foreach (Position pos in c.SonderArtikel) {
-                DtoPosition position = new DtoPosition();
-                position.ID = s.ID;
-                position.Articlenumber = pos.Article.Number;
-                position.Description = pos.Article.Description;
-                position.Quantity = pos.Quantity;
-                db.PositionDbSet.Add(position);
-            }
-            db.SaveChanges();
+                foreach (Position pos in c.SonderArtikel) {
+                    DtoPosition position = new DtoPosition();
+                    position.ID = s.ID;
+                    position.Articlenumber = pos.Article.Number;
+                    position.Description = pos.Article.Description;
+                    position.Quantity = pos.Quantity;
+                    db.PositionDbSet.Add(position);
+                }
+                db.SaveChanges();
 
-            return s.ID;
+                return s.ID;
+            }
         }
 
         public static long UpdateCalc(string saveFile, long ID, Calculation c, Prices prices, string description) {
 
-            SaveDb db = new SaveDb();
-            Save s = db.SaveDbSet.Find(ID);
+            using (SaveDb db = new SaveDb()) {
+                Save s = db.SaveDbSet.Find(ID);
 
-            s.Customer = description;
-            s.BuildingProject = c.GetTextVariable("Bauvorhaben");
-            s.Chimney = c.GetTextVariable("Kamintyp");
-            s.Date = c.GetTextVariable("Datum");
-            s.DiscountChimney = prices.DiscountChimney;
-            s.DiscountChimneyTop = prices.DiscountChimneyTop;
-            s.FreightChimney = prices.FreightChimney;
-            s.FreightChimneyTop = prices.FreightChimneyTop;
-            db.SaveChanges();
+                s.Customer = description;
+                s.BuildingProject = c.GetTextVariable("Bauvorhaben");
+                s.Chimney = c.GetTextVariable("Kamintyp");
+                s.Date = c.GetTextVariable("Datum");
+                s.DiscountChimney = prices.DiscountChimney;
+                s.DiscountChimneyTop = prices.DiscountChimneyTop;
+                s.FreightChimney = prices.FreightChimney;
+                s.FreightChimneyTop = prices.FreightChimneyTop;
+                db.SaveChanges();
 
-            foreach (Input i in db.InputDbSet.Where(i => i.ID == ID).ToList<Input>()) {
-                db.InputDbSet.Remove(i);
-            }
-            db.SaveChanges();
-
-            foreach (InputText i in db.InputTextDbSet.Where(i => i.ID == ID).ToList<InputText>()) {
-                db.InputTextDbSet.Remove(i);
-            }
-            db.SaveChanges();
-
-            foreach (DtoPosition i in db.PositionDbSet.Where(i => i.ID == ID).ToList<DtoPosition>()) {
-                db.PositionDbSet.Remove(i);
-            }
-            db.SaveChanges();
-
-            foreach (Variable v in c.vars.Values) {
-                if (v.Value != null) {
-                    Input input = v.GetKeyValue();
-                    input.ID = (int)s.ID;
-                    db.InputDbSet.Add(input);
+                foreach (Input i in db.InputDbSet.Where(i => i.ID == ID).ToList<Input>()) {
+                    db.InputDbSet.Remove(i);
                 }
-            }
-            db.SaveChanges();
+                db.SaveChanges();
 
-            foreach (String key in c.texts.Keys) {
-                if (c.texts[key] != null) {
-                    InputText input = new InputText();
-                    input.ID = s.ID;
-                    input.Key = key;
-                    input.Value = c.texts[key];
-                    db.InputTextDbSet.Add(input);
+                foreach (InputText i in db.InputTextDbSet.Where(i => i.ID == ID).ToList<InputText>()) {
+                    db.InputTextDbSet.Remove(i);
                 }
-            }
-            db.SaveChanges();
+                db.SaveChanges();
 
-            foreach (Position pos in c.SonderArtikel) {
-                DtoPosition position = new DtoPosition();
-                position.ID = s.ID;
-                position.Articlenumber = pos.Article.Number;
-                position.Description = pos.Article.Description;
-                position.Quantity = pos.Quantity;
-                db.PositionDbSet.Add(position);
-            }
-            db.SaveChanges();
+                foreach (DtoPosition i in db.PositionDbSet.Where(i => i.ID == ID).ToList<DtoPosition>()) {
+                    db.PositionDbSet.Remove(i);
+                }
+                db.SaveChanges();
 
-            return s.ID;
+                foreach (Variable v in c.vars.Values) {
+                    if (v.Value != null) {
+                        Input input = v.GetKeyValue();
+                        input.ID = (int)s.ID;
+                        db.InputDbSet.Add(input);
+                    }
+                }
+                db.SaveChanges();
+
+                foreach (String key in c.texts.Keys) {
+                    if (c.texts[key] != null) {
+                        InputText input = new InputText();
+                        input.ID = s.ID;
+                        input.Key = key;
+                        input.Value = c.texts[key];
+                        db.InputTextDbSet.Add(input);
+                    }
+                }
+                db.SaveChanges();
+
+                foreach (Position pos in c.SonderArtikel) {
+                    DtoPosition position = new DtoPosition();
+                    position.ID = s.ID;
+                    position.Articlenumber = pos.Article.Number;
+                    position.Description = pos.Article.Description;
+                    position.Quantity = pos.Quantity;
+                    db.PositionDbSet.Add(position);
+                }
+                db.SaveChanges();
+
+                return s.ID;
+            }
         }
 
         public static Calculation LoadCalc(string saveFile, long ID, out Prices prices, out Dictionary<string, double> spezialStore, out string description) {
 
-            SaveDb db = new SaveDb();
-            prices = new Prices();
-            spezialStore = new Dictionary<string, double>();
-            description = null;
+            using (SaveDb db = new SaveDb()) {
+                prices = new Prices();
+                spezialStore = new Dictionary<string, double>();
+                description = null;
 
-            Save s = db.SaveDbSet.Find(ID);
-            if (s == null) return null;
-            description = s.Customer;
-            prices = new Prices() { DiscountChimney = s.DiscountChimney.GetValueOrDefault(), DiscountChimneyTop = s.DiscountChimneyTop.GetValueOrDefault(), FreightChimney = s.FreightChimney.GetValueOrDefault(), FreightChimneyTop = s.FreightChimneyTop.GetValueOrDefault() };
+                Save s = db.SaveDbSet.Find(ID);
+                if (s == null) return null;
+                description = s.Customer;
+                prices = new Prices() { DiscountChimney = s.DiscountChimney.GetValueOrDefault(), DiscountChimneyTop = s.DiscountChimneyTop.GetValueOrDefault(), FreightChimney = s.FreightChimney.GetValueOrDefault(), FreightChimneyTop = s.FreightChimneyTop.GetValueOrDefault() };
 
-            Calculation calc = new Calculation();
+                Calculation calc = new Calculation();
 
-            foreach (Input i in db.InputDbSet.Where(i => i.ID == ID).ToList<Input>()) {
-                if (i.Key.Equals("Höhe")) {
-                    // wegen des Kommas
-                    calc.SetVariable(i.Key, Double.Parse(i.ValueString));
-                } else {
-                    calc.SetVariable(i.Key, i.Value);
+                foreach (Input i in db.InputDbSet.Where(i => i.ID == ID).ToList<Input>()) {
+                    if (i.Key.Equals("Höhe")) {
+                        // wegen des Kommas
+                        calc.SetVariable(i.Key, Double.Parse(i.ValueString));
+                    } else {
+                        calc.SetVariable(i.Key, i.Value);
+                    }
                 }
-            }
-            foreach (InputText i in db.InputTextDbSet.Where(i => i.ID == ID).ToList<InputText>()) {
-                calc.SetTextVariable(i.Key, i.ValueString);
-            }
-            foreach (DtoPosition p in db.PositionDbSet.Where(i => i.ID == ID).ToList<DtoPosition>()) {
-                if (p.Quantity > 0) {
-                    spezialStore.Add(p.Articlenumber, p.Quantity);
+                foreach (InputText i in db.InputTextDbSet.Where(i => i.ID == ID).ToList<InputText>()) {
+                    calc.SetTextVariable(i.Key, i.ValueString);
                 }
-            }
+                foreach (DtoPosition p in db.PositionDbSet.Where(i => i.ID == ID).ToList<DtoPosition>()) {
+                    if (p.Quantity > 0) {
+                        spezialStore.Add(p.Articlenumber, p.Quantity);
+                    }
+                }
 
-            return calc;
+                return calc;
+            }
         }
 
         public static List<Save> GetSaveList(string saveFile) {
-            SaveDb db = new SaveDb();
-            return db.SaveDbSet.ToList<Save>();
+            using (SaveDb db = new SaveDb()) {
+                return db.SaveDbSet.ToList<Save>();
+            }
         }
 
     }

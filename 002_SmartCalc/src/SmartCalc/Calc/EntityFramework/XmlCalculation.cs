@@ -48,7 +48,7 @@ namespace SmartCalc.Calc.EntityFramework
                 return false;
 
             foreach (var keyValue in variables.KeyValueList)
-                if(!this.KeyValueList.Contains(keyValue))
+                if(this.KeyValueList.FindAll(k => k.Equals(keyValue)).Count != variables.KeyValueList.FindAll(k => k.Equals(keyValue)).Count)
                     return false;
 
             return true;
@@ -127,7 +127,7 @@ namespace SmartCalc.Calc.EntityFramework
                 return false;
 
             foreach (var position in positions.PositionList)
-                if (!this.PositionList.Contains(position))
+                if (this.PositionList.FindAll(p => p.Equals(position)).Count != positions.PositionList.FindAll(p => p.Equals(position)).Count)
                     return false;
 
             return true;
