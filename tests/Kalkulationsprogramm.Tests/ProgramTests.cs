@@ -68,13 +68,14 @@ public class ProgramTests
             vm.AnbieterAdresse = "Industriestraße 4";
             vm.AnbieterOrt = "4600 Wels";
             vm.AnbieterTelefon = "07242 1000";
+            vm.SachbearbeiterText = "Verkauf";
             vm.SachbearbeiterName = "Berger";
             vm.SachbearbeiterTelefon = "07242 1001";
             SaveToConfig(vm);
             Settings.Default.Reload();
 
             ViewModel next = Open();
-            Assert.Equal(new[] { "Baustoffe Maier", "Industriestraße 4", "4600 Wels", "07242 1000", "Berger", "07242 1001", "Sachbearbeiter" },
+            Assert.Equal(new[] { "Baustoffe Maier", "Industriestraße 4", "4600 Wels", "07242 1000", "Berger", "07242 1001", "Verkauf" },
                 new[] { next.AnbieterName, next.AnbieterAdresse, next.AnbieterOrt, next.AnbieterTelefon, next.SachbearbeiterName, next.SachbearbeiterTelefon, next.SachbearbeiterText });
         }
         finally

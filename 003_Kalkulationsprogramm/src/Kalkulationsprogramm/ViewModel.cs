@@ -606,6 +606,7 @@ namespace Kalkulationsprogramm
             Kalkulationsprogramm.Properties.Settings.Default.Anbieter_Adresse = AnbieterAdresse;
             Kalkulationsprogramm.Properties.Settings.Default.Anbieter_Ort = AnbieterOrt;
             Kalkulationsprogramm.Properties.Settings.Default.Anbieter_Telefon = AnbieterTelefon;
+            Kalkulationsprogramm.Properties.Settings.Default.Sachbearbeiter_Text = SachbearbeiterText;
             Kalkulationsprogramm.Properties.Settings.Default.Sachbearbeiter_Name = SachbearbeiterName;
             Kalkulationsprogramm.Properties.Settings.Default.Sachbearbeiter_Telefon = SachbearbeiterTelefon;
             Kalkulationsprogramm.Properties.Settings.Default.Save();

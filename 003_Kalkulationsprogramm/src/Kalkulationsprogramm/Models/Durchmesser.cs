@@ -28,8 +28,7 @@ namespace Kalkulationsprogramm.Models
                 return false;
             }
 
-            return this.KamintypCode.Equals(d.KamintypCode) &&
-                                   this.DurchmesserName.Equals(d.DurchmesserName);
+            return (this.Code == d.Code);
         }
         public bool Equals(Durchmesser p)
         {
